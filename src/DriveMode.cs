@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// OnEnable is empty; playerCarGO is only held as an inspector reference here.
+/// </summary>
+public class DriveMode : MonoBehaviour {
+
+	public GameObject playerCarGO;
+
+	void OnEnable () {
+	}
+
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class TreesKostil : MonoBehaviour
+{
+
+    public Transform treesContainer;
+
+    public GameObject log;
+
+    void Start()
+    {
+        // Includes this object's own transform, so it is wrapped and gets a log too.
+        Transform [] trees = gameObject.GetComponentsInChildren<Transform>();
+        int count = 0;
+        foreach (var tree in trees)
+        {
+            Collider[] colliders = tree.GetComponentsInChildren<Collider>();
+            if (colliders.Length > 0)
+            {
+                foreach (var collider in colliders)
+                {
+                    collider.enabled = false;
+                }
+            }
+
+            // Each tree gets a named parent holding the tree and a log spawned at its position;
+            // the tree's colliders are switched off.
+            GameObject gameObject = new GameObject("Tree " + count++);
+            gameObject.transform.position = new Vector3(tree.transform.position.x, tree.transform.position.y, tree.transform.position.z);
+            GameObject logInstance = (GameObject)Instantiate(log, gameObject.transform.position, Quaternion.Euler(-90f, 0, 0));
+            gameObject.transform.SetParent(treesContainer);
+            tree.transform.SetParent(gameObject.transform);
+            logInstance.transform.SetParent(gameObject.transform);
+        }
+    }
+}
