@@ -144,9 +144,9 @@ public class GameManager : MonoBehaviour {
     void ChooseCar()
     {
 
-        // Mission takes the task's car and Career the player's current car. First throws if no car
+        // Story takes the task's car and Career the player's current car. First throws if no car
         // matches. In any other regime, playerCar keeps its inspector value.
-        if (PlayerData.GameRegime == GameRegime.Mission)
+        if (PlayerData.GameRegime == GameRegime.Story)
         {
             foreach (CarView carv in cars)
             {
@@ -160,7 +160,7 @@ public class GameManager : MonoBehaviour {
             foreach (CarView carv in cars)
             {
                 carv.view.SetActive(false);
-				// Career also disables every car's controller and particles. Mission only hides
+				// Career also disables every car's controller and particles. Story only hides
 				// the views.
 				carv.view.GetComponent<RCCCarControllerV2>().enabled = false;
                 var pss = carv.view.GetComponentsInChildren<ParticleSystem>();

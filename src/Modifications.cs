@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [RequireComponent(typeof(RCCCarControllerV2))]
-public abstract class Modifications : MonoBehaviour
+public class Modifications : MonoBehaviour
 {
     protected RCCCarControllerV2 rcc;
 

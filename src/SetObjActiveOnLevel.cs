@@ -31,7 +31,7 @@ public class SetObjActiveOnLevel : MonoBehaviour
     [ContextMenu("DestroyOldMission")]
     void DestroyOldMission()
     {
-        for (int i = 0; i < transform.childCount; i++)
+        for (int i = transform.childCount - 1; i >= 0; i--)
         {
             DestroyImmediate(transform.GetChild(i).gameObject);
         }
@@ -57,8 +57,8 @@ public class SetObjActiveOnLevel : MonoBehaviour
         for (int i = 0; i < size; i++)
         {
             var obj = new GameObject();
-            // Placeholder names carry a number that Sort and InitSetActiveObj later rely on.
-            obj.name = string.Format(" ({0})", i + 1);
+            // Placeholder names carry the level index that Sort and InitSetActiveObj later rely on.
+            obj.name = string.Format(" ({0})", i);
             obj.transform.SetParent(transform);
             setActiveObj[i] = obj;
         }

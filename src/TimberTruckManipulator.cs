@@ -9,10 +9,10 @@ public class TimberTruckManipulator : MonoBehaviour {
 
 	public float sensitivity;
 	[Header("UI Units")]
-	public ManipulatorScrollbar unit1Scroll;
-	public ManipulatorScrollbar unit2Scroll;
-	public ManipulatorScrollbar unit3Scroll;
-	public ManipulatorScrollbar unit4Scroll;
+	public LoggingTruckManipulatorScrollbar unit1Scroll;
+	public LoggingTruckManipulatorScrollbar unit2Scroll;
+	public LoggingTruckManipulatorScrollbar unit3Scroll;
+	public LoggingTruckManipulatorScrollbar unit4Scroll;
 	[Header("Transforms")]
 	public Transform rotTransform;
 	public Transform unit1;
@@ -153,7 +153,7 @@ public class TimberTruckManipulator : MonoBehaviour {
 	/// negative. Euler x reads 0..360, so a value above 360 + minRot lies in the wrapped negative
 	/// range and its target shifts by 360.
 	/// </summary>
-	void RotateTransform (float minRot, float maxRot, Transform unit, ManipulatorScrollbar scrollbar, bool invert = false) {
+	void RotateTransform (float minRot, float maxRot, Transform unit, LoggingTruckManipulatorScrollbar scrollbar, bool invert = false) {
 
         float rotRot = 0f;
         float s_value = scrollbar.value;
