@@ -29,7 +29,7 @@ public static class GameScene
         {
             Obj("Point " + i, points, new Vector3(i * 100, 0, i * 10));
         }
-        MissionaPoints mp = Add<MissionaPoints>(points, m => m.Point = "3");
+        MissionaPoints mp = Add<MissionaPoints>(points, m => { m.Point = "3"; m.GO = Obj("Flag", null, false); });
         GameObject zone = Obj("Zone");
         Add<FinishMission>(zone);
         TaskController tc = Add<TaskController>(zone);

@@ -279,10 +279,10 @@ public class GameManager : MonoBehaviour {
         Debug.LogFormat("HighestLevel = {0}, MissionLevel = {1}", PlayerData.HighestLevel, PlayerData.missionLevel);
         // Unlocks the next mission only when the newest unlocked one is won. Example: missionLevel
         // 4 with HighestLevel 5 becomes 6, while replaying level 2 changes nothing. It stops
-        // growing once missionLevel reaches 15.
+        // growing at 15, the number of levels: the last one is missionLevel 14.
         if(PlayerData.missionLevel + 1 == PlayerData.HighestLevel)
         {
-            if(PlayerData.missionLevel < 15)
+            if(PlayerData.missionLevel < 14)
             {
                 PlayerData.HighestLevel++;
             }
@@ -426,8 +426,8 @@ public class GameManager : MonoBehaviour {
 
     public void NextLevel()
     {
-        // Missions stop at 15. Beyond that the game goes back to the menu instead.
-        if (PlayerData.missionLevel >= 15)
+        // Missions stop at the 15th (missionLevel 14). After it the game goes back to the menu.
+        if (PlayerData.missionLevel >= 14)
         {
             Menu();
             return;

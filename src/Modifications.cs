@@ -12,11 +12,13 @@ public class Modifications : MonoBehaviour
     void Start()
     {
         rcc = gameObject.GetComponent<RCCCarControllerV2>();
+        // The levels are those of this truck's own type.
+        PlayerCar car = PlayerData.instance.GetCarOfType(GetComponent<CarView>().type);
         // Bonuses grow linearly with level: steering 0.1 per level; engine and brake 5% of the
         // base value per level, e.g. level 3 is +15%.
-        steerModification = PlayerData.instance.playerCars[PlayerData.currentCar].SteerUpgrade / 10.0f;
-        engineModification = rcc.engineTorque * PlayerData.instance.playerCars[PlayerData.currentCar].EngineUpgrade * 0.05f;
-        brakeModification = rcc.brake * PlayerData.instance.playerCars[PlayerData.currentCar].BrakeUpgrade * 0.05f;
+        steerModification = car.SteerUpgrade / 10.0f;
+        engineModification = rcc.engineTorque * car.EngineUpgrade * 0.05f;
+        brakeModification = rcc.brake * car.BrakeUpgrade * 0.05f;
         // Runs once at Start; running it again would stack the bonuses on top of each other.
         DoModification();
     }

@@ -255,8 +255,8 @@ public class TaskController : MonoBehaviour
             var tim = tempString[7];
             if (!tim.Contains("-"))
             {
-                // Levels are stored 1-based (i + 1) while task indices are 0-based.
-                timer.levels.Add(i + 1);
+                // Levels are stored as the 0-based task index that PlayerData.missionLevel holds.
+                timer.levels.Add(i);
                 float temp = float.Parse(tim);
                 // Minutes to seconds, e.g. "1.5" gives 90.
                 timer.time.Add(temp * 60);

@@ -300,11 +300,20 @@ namespace UnityEngine
         internal static void ActivationChanged(GameObject go, bool nowActive)
         {
             if (Quiet(go)) return;
-            foreach (Behaviour b in go.transform.Subtree(!nowActive).Where(t => nowActive || t.gameObject.active)
-                .SelectMany(t => t.gameObject.components).OfType<Behaviour>().ToArray())
+            foreach (Behaviour b in Branch(go.transform).SelectMany(t => t.gameObject.components).OfType<Behaviour>().ToArray())
             {
                 if (nowActive) Wake(b);
                 else Sleep(b, true);
+            }
+        }
+
+        /// <summary>An object and the descendants that are active under it.</summary>
+        static IEnumerable<Transform> Branch(Transform root)
+        {
+            yield return root;
+            foreach (Transform child in root.children.Where(c => c.gameObject.active).ToArray())
+            {
+                foreach (Transform t in Branch(child)) yield return t;
             }
         }
 

@@ -131,7 +131,7 @@ namespace UnityEngine
 
         static float Deg(double rad)
         {
-            float d = (float)Math.Round(rad * 180.0 / Math.PI, 4);
+            float d = (float)Math.Round(rad * 180.0 / Math.PI, 4) + 0f;
             d %= 360f;
             return d < 0 ? d + 360f : d;
         }

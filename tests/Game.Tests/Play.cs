@@ -62,10 +62,12 @@ public sealed class Play : IDisposable
     public static string Text(string path) { return Get<Text>(path).text; }
     public static bool Active(string path) { return Find(path).activeInHierarchy; }
 
-    /// <summary>The menu, then a regime's map, a level and its garage (no Go yet).</summary>
+    /// <summary>The menu with every level open, a regime's map, a level and its garage (no Go yet).</summary>
     public Play Garage(string regime, int level)
     {
-        return Run("load menu\nframes 2\nclick " + regime + "\nclick ChooseMap\nclick LevelButton(Clone)[" + level + "]");
+        Run("load menu\nframes 2");
+        Get<MenuController>("Menu").OpenAllLevel = true;
+        return Run("click " + regime + "\nclick ChooseMap\nclick LevelButton(Clone)[" + level + "]");
     }
 
     /// <summary>From the menu into a level of a regime, as a player does.</summary>
