@@ -191,8 +191,8 @@ public static class GameScene
         attach.onClick.AddListener(towController.ClickedAttach);
 
         // Cars to tow and the trailers that evacuation tasks join.
-        Towable("EvacuatedUAZ", new Vector3(30, 0, 30));
-        Towable("EvacuatedKAMAZ", new Vector3(40, 0, 30));
+        Add<KostilBody>(Towable("EvacuatedUAZ", new Vector3(30, 0, 30)));
+        Add<KostilBody>(Towable("EvacuatedKAMAZ", new Vector3(40, 0, 30)));
         GameObject ural = Towable("FullUral", new Vector3(50, 0, 30));
         GameObject trailer = Obj("Trailer", cars.First(c => c.type == CarType.KAMAZ_Trailer).gameObject);
         Add<TimberTruckKostilBody>(trailer, k =>
@@ -377,7 +377,6 @@ public static class GameScene
         Add<Rigidbody>(car, r => r.isKinematic = true);
         Add<BoxCollider>(car);
         Add<CarEvacuation>(car);
-        Add<KostilBody>(car);
         return car;
     }
 

@@ -24,7 +24,6 @@ public class GameTests
             Assert.Equal("1500", Play.Text("Canvas/Gold"));
             Assert.Same(gm.playerTransform, Play.Get<RCCCarCamera>("Camera").playerCar);
             Assert.False(gm.playerCar.GetComponent<KostilBody>().isBot);
-            Assert.True(Play.Get<KostilBody>("FullUral").isBot);
             Assert.True(Play.Active("MAZ_Timber/DirtParticles/Dirt1"));
             Assert.False(Play.Active("MAZ_Timber/DirtParticles/Dirt2"));
         }
@@ -42,6 +41,8 @@ public class GameTests
             Assert.True(Play.Active("EvacuatedUAZ"));
             Assert.False(Play.Find("EvacuatedKAMAZ").activeSelf);
             Assert.Same(Play.Get<Rigidbody>("EvacuatedUAZ"), Play.Get<FixedJoint>("Cars/Evacuator").connectedBody);
+            Assert.True(Play.Get<KostilBody>("EvacuatedUAZ").isBot);
+            Assert.False(Play.Get<KostilBody>("Cars/Evacuator").isBot);
         }
     }
 
@@ -181,6 +182,12 @@ public class GameTests
             Assert.Equal(torque, car.engineTorque);
             Assert.Equal(100f, car.maxspeed);
             Assert.True(car.automaticGear);
+            car.reverseGear = true;
+            car.currentGear = 1;
+            play.Run("click LowOff");
+            Assert.Equal(1, car.currentGear);
+            play.Run("click LowOn");
+            car.reverseGear = false;
             play.Run("click Steering1");
             Assert.True(car.steeringWheelControl);
             play.Run("click Steering3");

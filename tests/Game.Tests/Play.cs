@@ -19,13 +19,21 @@ public sealed class Play : IDisposable
 
     public Play(bool development = false, string bundle = null)
     {
+        Engine.Output = Lines.Add;
+        Start(development, bundle);
+    }
+
+    /// <summary>A new run of the game: the engine and the game's statics start afresh.</summary>
+    void Start(bool development, string bundle)
+    {
+        Engine.Reset();
         PlayerData.instance = null;
         PlayerData.missionLevel = 0;
         PlayerData.GameRegime = GameRegime.Story;
         PlayerData.steeringType = 0;
+        PlayerData.tutorialCompleted = 0;
         PlayerData.GoldChanged = null;
         PlayerData.TutorialComplitedEvent = null;
-        Engine.Output = Lines.Add;
         Host = new Host(Data, development, bundle);
     }
 
@@ -44,10 +52,7 @@ public sealed class Play : IDisposable
     /// <summary>A fresh host on the same data, as a new run of the game.</summary>
     public Play Restart()
     {
-        Engine.Reset();
-        PlayerData.instance = null;
-        PlayerData.GoldChanged = null;
-        Host = new Host(Data, Debug.isDebugBuild, null);
+        Start(Debug.isDebugBuild, null);
         return this;
     }
 

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
 using Xunit;
 
 public class ProgressTests
@@ -10,14 +11,41 @@ public class ProgressTests
     {
         using (Play play = new Play())
         {
-            play.Run("load menu\nframes 2\nclick Career\nclick ChooseMap\nclick LevelButton(Clone)[1]\nclick OpenUpgrades\nclick Upgrades/Engine\nquit");
-            Assert.Equal(1450, PlayerData.Gold);
+            play.Garage("Career", 1).Run("click OpenUpgrades\nclick Upgrades/Engine\nclick Go\nframes 6\nclick Steering2");
+            int events = 0;
+            PlayerData.TutorialComplitedEvent += () => events++;
+            GameManager.instance.TutorialCompleted();
+            GameManager.instance.TutorialCompleted();
+            Assert.Equal(1, events);
+            PlayerData.Gold += 5;
+            play.Run("quit");
             play.Restart().Run("load menu\nframes 2");
-            PlayerData.GameRegime = GameRegime.Career;
-            Assert.Equal(1450, PlayerData.Gold);
-            Assert.Equal(2, PlayerData.instance.GetCarOfType(CarType.UAZ).EngineUpgrade);
-            PlayerData.GameRegime = GameRegime.Story;
+            Assert.Equal(1455, PlayerData.Gold);
+            Assert.Equal(2, PlayerData.steeringType);
+            Assert.Equal(1, PlayerData.tutorialCompleted);
+            Assert.Equal(GameRegime.Story, PlayerData.GameRegime);
             Assert.Equal(1, PlayerData.instance.GetCarOfType(CarType.UAZ).EngineUpgrade);
+            PlayerData.GameRegime = GameRegime.Career;
+            Assert.Equal(2, PlayerData.instance.GetCarOfType(CarType.UAZ).EngineUpgrade);
+        }
+    }
+
+    [Fact]
+    public void SaveFileHoldingAnotherTypeIsRefused()
+    {
+        using (Play play = new Play())
+        {
+            Directory.CreateDirectory(play.Data);
+            PlayerPrefs.SetInt("GoldCurrent", 10);
+            PlayerPrefs.Save();
+            using (FileStream file = File.Create(Path.Combine(play.Data, "playerDatav0_1.dat")))
+            {
+                new BinaryFormatter().Serialize(file, new System.Collections.Generic.List<int> { 1 });
+            }
+            play.Host.Run("load menu");
+            Assert.IsType<SerializationException>(Engine.Errors[0]);
+            Assert.StartsWith("Unexpected type in save file", Engine.Errors[0].Message);
+            Assert.Null(PlayerData.instance.playerCars);
         }
     }
 }
