@@ -65,13 +65,10 @@ public static class Build
 
     public static AudioSource Sound(GameObject go, string clip, bool loop = false)
     {
-        return go.AddComponent<AudioSource>().Also(s => { s.clip = Clip(clip); s.loop = loop; });
-    }
-
-    public static T Also<T>(this T value, Action<T> action)
-    {
-        action(value);
-        return value;
+        AudioSource source = go.AddComponent<AudioSource>();
+        source.clip = Clip(clip);
+        source.loop = loop;
+        return source;
     }
 
     /// <summary>Sets a field as the Inspector does, a private [SerializeField] one too.</summary>

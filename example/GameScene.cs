@@ -143,7 +143,7 @@ public static class GameScene
         // The logging truck's crane, turned by the joystick axes.
         GameObject loader = cars.First(c => c.type == CarType.KRAZ_Loader).gameObject;
         LoggingTruckManipulator crane = Add<LoggingTruckManipulator>(loader);
-        Crane(loader, "Crane", crane.GetType(), crane);
+        Crane(loader, "Crane", crane);
         crane.sensitivity = 1;
         crane.hydSound = Sound(loader, "hydraulic", true);
         crane.rotateJoystick = Add<UnityStandardAssets.CrossPlatformInput.Joystick>(Obj("Joystick", carGUI));
@@ -153,7 +153,7 @@ public static class GameScene
         // The timber truck: crane, harvester hands and saw, and the breaker at its front.
         GameObject timber = cars.First(c => c.type == CarType.Kirovets_Timber).gameObject;
         TimberTruckManipulator timberCrane = Add<TimberTruckManipulator>(timber);
-        Crane(timber, "TimberCrane", timberCrane.GetType(), timberCrane);
+        Crane(timber, "TimberCrane", timberCrane);
         timberCrane.sensitivity = 1;
         timberCrane.hydSound = Sound(timber, "hydraulic", true);
         timberCrane.unit1Scroll = timberCrane.unit2Scroll = timberCrane.unit3Scroll = timberCrane.unit4Scroll = scroll;
@@ -350,7 +350,7 @@ public static class GameScene
     }
 
     /// <summary>A crane: base, three units and the two halves of the grab.</summary>
-    static void Crane(GameObject truck, string name, System.Type type, object crane)
+    static void Crane(GameObject truck, string name, object crane)
     {
         GameObject rotBase = Obj(name, truck);
         GameObject unit1 = Obj("Unit1", rotBase);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static Build;
 
@@ -92,38 +93,18 @@ public static class MenuScene
         gm.KList = new List<float> { 30, 45, 50, 40, 55, 60, 50, 65 };
         gm.CostList = new List<int> { 35, 40, 45, 50, 55, 60, 65, 70 };
 
-        Add<UpgradeController>(upgrades, u =>
+        UpgradeController shop = Add<UpgradeController>(upgrades, u =>
         {
             u.menu = menu;
-            u.moneyText = Label(upgrades, "Money");
-            u.engineText = Label(upgrades, "EnginePrice");
-            u.breaksText = Label(upgrades, "BrakesPrice");
-            u.steerText = Label(upgrades, "SteerPrice");
-            u.engineLevelText = Label(upgrades, "EngineLevel");
-            u.breaksLevelText = Label(upgrades, "BrakesLevel");
-            u.steerLevelText = Label(upgrades, "SteerLevel");
-            u.engineButton = Button(upgrades, "Engine", u.UpgradeEngine);
-            u.breaksButton = Button(upgrades, "Brakes", u.UpgradeBreaks);
-            u.towButton = Button(upgrades, "Steer", u.UpgradeSteering);
             u.garageButton = Button(upgrades, "Back", () => upgrades.SetActive(false)).gameObject;
             u.garageCamera = garageCamera;
             u.mainCamera = mainCamera;
             u.go = go;
         });
-        Add<UpgradeController2>(upgrades2, u =>
-        {
-            u.moneyText = Label(upgrades2, "Money");
-            u.engineText = Label(upgrades2, "EnginePrice");
-            u.breaksText = Label(upgrades2, "BrakesPrice");
-            u.steerText = Label(upgrades2, "SteerPrice");
-            u.engineLevelText = Label(upgrades2, "EngineLevel");
-            u.breaksLevelText = Label(upgrades2, "BrakesLevel");
-            u.steerLevelText = Label(upgrades2, "SteerLevel");
-            u.engineButton = Button(upgrades2, "Engine", u.UpgradeEngine);
-            u.breaksButton = Button(upgrades2, "Brakes", u.UpgradeBreaks);
-            u.towButton = Button(upgrades2, "Steer", u.UpgradeSteering);
-            Button(upgrades2, "Back", () => upgrades2.SetActive(false));
-        });
+        UpgradePanel(upgrades, shop, shop.UpgradeEngine, shop.UpgradeBreaks, shop.UpgradeSteering);
+        UpgradeController2 panel = Add<UpgradeController2>(upgrades2);
+        Button(upgrades2, "Back", () => upgrades2.SetActive(false));
+        UpgradePanel(upgrades2, panel, panel.UpgradeEngine, panel.UpgradeBreaks, panel.UpgradeSteering);
 
         GameObject earn = Obj("Earn", canvas);
         Add<Button>(earn);
@@ -151,5 +132,22 @@ public static class MenuScene
         menu.gm = gm;
         menu.ParentLevelButtons = grid.transform;
         menu.PrefabButton = prefab.GetComponent<ButtonLevel>();
+    }
+
+    /// <summary>The texts and buttons that both upgrade panels hold under the same names.</summary>
+    static void UpgradePanel(GameObject panel, Component controller, UnityAction engine, UnityAction brakes, UnityAction steer)
+    {
+        string[] texts =
+        {
+            "moneyText", "Money", "engineText", "EnginePrice", "breaksText", "BrakesPrice", "steerText", "SteerPrice",
+            "engineLevelText", "EngineLevel", "breaksLevelText", "BrakesLevel", "steerLevelText", "SteerLevel"
+        };
+        for (int i = 0; i < texts.Length; i += 2)
+        {
+            Wire(controller, texts[i], Label(panel, texts[i + 1]));
+        }
+        Wire(controller, "engineButton", Button(panel, "Engine", engine));
+        Wire(controller, "breaksButton", Button(panel, "Brakes", brakes));
+        Wire(controller, "towButton", Button(panel, "Steer", steer));
     }
 }

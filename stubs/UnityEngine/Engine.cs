@@ -51,8 +51,8 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Find(string path)
         {
-            string[] paths = SceneObjects().Select(PathOf).ToArray();
             GameObject[] all = SceneObjects().ToArray();
+            string[] paths = all.Select(PathOf).ToArray();
             int exact = Array.IndexOf(paths, path);
             if (exact >= 0) return all[exact];
             int[] ends = Enumerable.Range(0, all.Length).Where(i => paths[i].EndsWith("/" + path)).ToArray();
