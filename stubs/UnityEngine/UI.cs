@@ -113,21 +113,9 @@ namespace UnityEngine.UI
         protected override float Clamp(float v) { return Mathf.Clamp01(v); }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : ValueWidget<bool>
     {
-        bool on;
-        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
-
-        public bool isOn
-        {
-            get { return on; }
-            set
-            {
-                if (on == value) return;
-                on = value;
-                onValueChanged.Invoke(value);
-            }
-        }
+        public bool isOn { get { return value; } set { this.value = value; } }
     }
 
     public class InputField : Selectable
