@@ -56,6 +56,18 @@ public sealed class Play : IDisposable
         return this;
     }
 
+    /// <summary>Runs frames until the next one is the step where a damping body samples its velocity.</summary>
+    public static void NextSamples(Func<Vector3> sampled, Action<Vector3> mark)
+    {
+        Vector3 marker = new Vector3(9, 9, 9);
+        mark(marker);
+        Engine.Frame();
+        if (sampled() != marker)
+        {
+            Engine.Frame();
+        }
+    }
+
     public static GameObject Find(string path)
     {
         GameObject go = Engine.Find(path);

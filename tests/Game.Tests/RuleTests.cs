@@ -117,12 +117,7 @@ public class RuleTests
             kostilBody body = Play.Get<kostilBody>("FullUral");
             foreach (float jump in new[] { 0.7f, 1.2f })
             {
-                body.curentVelosVector3 = new Vector3(9, 9, 9);
-                Engine.Frame();
-                if (body.curentVelosVector3 != new Vector3(9, 9, 9))
-                {
-                    Engine.Frame();
-                }
+                Play.NextSamples(() => body.curentVelosVector3, v => body.curentVelosVector3 = v);
                 body.oldVelosVector3 = new Vector3(0, 0, 1);
                 body.SelfRigidbody.velocity = new Vector3(0, 0, 1 + jump);
                 play.Run("frames 2");

@@ -97,24 +97,13 @@ public class WorldTests
         }
     }
 
-    /// <summary>Runs frames until the next one is the step where a damping body samples.</summary>
-    static void NextSamples(KostilBody body)
-    {
-        body.curentVelosVector3 = new Vector3(9, 9, 9);
-        Engine.Frame();
-        if (body.curentVelosVector3 != new Vector3(9, 9, 9))
-        {
-            Engine.Frame();
-        }
-    }
-
     [Fact]
     public void Job23_BodyDamping()
     {
         using (Play play = new Play().Level("Story", 1))
         {
             KostilBody body = Play.Get<KostilBody>("Cars/UAZ");
-            NextSamples(body);
+            Play.NextSamples(() => body.curentVelosVector3, v => body.curentVelosVector3 = v);
             body.oldVelosVector3 = new Vector3(0, 0, 0.8f);
             body.SelfRigidbody.velocity = new Vector3(0, 0, 1.5f);
             body.SelfRigidbody.angularVelocity = new Vector3(0.5f, 1, 0);
