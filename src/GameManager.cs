@@ -460,7 +460,7 @@ public class GameManager : MonoBehaviour {
     [ContextMenu("LoadHigest")]
     public void LoadLast()
     {
-        PlayerData.missionLevel = PlayerData.HighestLevel;
+        PlayerData.missionLevel = PlayerData.HighestLevel - 1;
         StartCoroutine(cr_LoadLevel("game"));
     }
 

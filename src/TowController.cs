@@ -121,8 +121,7 @@ public class TowController : MonoBehaviour
                             joint1 = carHand.AddComponent<ConfigurableJoint>();
                         SetUpJoint(joint1);
                         car = towTipLeft.carToEvacuate.GetComponent<CarEvacuation>();
-                        // Invoked without a null check; a listener must be attached.
-                        CarCoupled(towTipLeft.carToEvacuate.name);
+                        if (CarCoupled != null) { CarCoupled(towTipLeft.carToEvacuate.name); }
                     }
                     return;
                 }

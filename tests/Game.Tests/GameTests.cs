@@ -153,7 +153,10 @@ public class GameTests
             Assert.Equal(1, Zone.ID);
             Assert.Equal(1f, Time.timeScale);
             play.Run("menu GameManager LoadHigest\nframes 6");
-            Assert.Equal(2, Zone.ID);
+            Assert.Equal(1, Zone.ID);
+            PlayerData.highestLevelStory = 15;
+            play.Run("menu GameManager LoadHigest\nframes 6");
+            Assert.Equal(14, Zone.ID);
             play.Run("click CommonGUI/Menu\nframes 6");
             Assert.NotNull(Play.Get<MenuController>("Menu"));
         }
@@ -259,6 +262,13 @@ public class GameTests
             Assert.False(car.towCoupled);
             Assert.Null(Play.Get<ConfigurableJoint>("CarHand"));
             Assert.Equal("ATTACH", Play.Text("Attach/Text"));
+        }
+        using (Play play = new Play().Garage("Career", 1))
+        {
+            play.Run("click Right\nclick Right\nclick Right\nclick Right\nclick Right\nclick Right\nclick Go\nframes 6");
+            play.Run("enter TipLeft FullUral\nenter TipRight FullUral\nclick Tow\nclick Attach\nframes 2");
+            Assert.True(Play.Get<RCCCarControllerV2>("Cars/Evacuator").towCoupled);
+            Assert.Equal("DETACH", Play.Text("Attach/Text"));
         }
     }
 
