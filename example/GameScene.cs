@@ -128,7 +128,7 @@ public static class GameScene
         Button winchClose = Button(carGUI, "WinchClose", () => Debug.Log("Winch closed"));
         GameObject craneScroll = Obj("CraneScroll", carGUI);
         Add<Scrollbar>(craneScroll);
-        LoggingTruckManipulatorScrollbar scroll = Add<LoggingTruckManipulatorScrollbar>(craneScroll);
+        Add<LoggingTruckManipulatorScrollbar>(craneScroll);
 
         // The fleet, each truck where the scene placed it, tagged Player.
         GameObject carsRoot = Obj("Cars");
@@ -146,7 +146,6 @@ public static class GameScene
         Crane(loader, "Crane", crane);
         crane.sensitivity = 1;
         crane.hydSound = Sound(loader, "hydraulic", true);
-        crane.rotateJoystick = Add<UnityStandardAssets.CrossPlatformInput.Joystick>(Obj("Joystick", carGUI));
         Button(carGUI, "CraneRelease", crane.ReleaseAll);
         Button(carGUI, "CraneUp", crane.ReleaseUp);
 
@@ -156,7 +155,6 @@ public static class GameScene
         Crane(timber, "TimberCrane", timberCrane);
         timberCrane.sensitivity = 1;
         timberCrane.hydSound = Sound(timber, "hydraulic", true);
-        timberCrane.unit1Scroll = timberCrane.unit2Scroll = timberCrane.unit3Scroll = timberCrane.unit4Scroll = scroll;
         Button(carGUI, "TimberRelease", timberCrane.ReleaseAll);
         Button(carGUI, "TimberUp", timberCrane.ReleaseUp);
         GameObject treesContainer = Obj("TreesContainer");
@@ -184,7 +182,6 @@ public static class GameScene
             t.towTipRight = Add<Tow>(Obj("TipRight", evacuator));
             Add<BoxCollider>(t.towTipLeft.gameObject);
             Add<BoxCollider>(t.towTipRight.gameObject);
-            Wire(t, "towCollider", Add<BoxCollider>(t.carHand));
             Wire(t, "towObject", tow);
             Wire(t, "timer", timer);
         });
@@ -267,7 +264,7 @@ public static class GameScene
         GameObject effect = Obj("Sparks", null, new Vector3(5, 1, 5));
         Add<ParticleSystem>(effect, p => p.duration = 1.5f);
         Add<CFX_AutoDestructShuriken>(effect);
-        Add<CFX_InspectorHelp>(Obj("EffectHelp"), h => { h.Locked = true; h.Title = "Sparks"; });
+        Add<CFX_InspectorHelp>(Obj("EffectHelp"), h => h.Locked = true);
         Add<LogDestroy>(Obj("WoodChip", null, new Vector3(20, 0, 91)));
 
         // The debug overlay of a development build.
@@ -288,12 +285,8 @@ public static class GameScene
         gm.textManager = textManager;
         gm.commonGUI = commonGUI;
         gm.commonCarGUI = carGUI;
-        gm.DirtImage = Add<Image>(Obj("Dirt", canvas));
-        gm.MudAudioSource = Sound(manager, "mud");
-        gm.SplashAudioSource = Sound(manager, "splash");
         gm.cars = cars;
         gm.playerCar = cars[0];
-        gm.resPoints = new Transform[0];
         gm.LodadScreen = loadingScreen;
     }
 

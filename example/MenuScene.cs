@@ -75,14 +75,12 @@ public static class MenuScene
         Button(shopButtons, "OpenUpgrades2", () => upgrades2.SetActive(true));
         Button go = Button(garage, "Go", gm.ClickButtonBuy);
         gm.MoneyText = Label(garage, "Money");
-        gm.CostText = Label(garage, "Cost");
         gm.EngineText = Label(garage, "Engine");
         gm.BreaksText = Label(garage, "Brakes");
         gm.TiresText = Label(garage, "Tires");
         gm.LeftButton = Button(arrows, "Left", () => gm.ClickButtonArrow(-1));
         gm.RightButton = Button(arrows, "Right", () => gm.ClickButtonArrow(1));
         gm.cheatButton = Button(garage, "Cheat", gm.ClickButtonCheat).gameObject;
-        gm.CoinSpriteImage = Add<Image>(Obj("Coin", garage));
         gm.CameraGameObject = garageCamera;
         gm.MainCamera = mainCamera;
         gm.GarageCars = garageCars.transform;
@@ -97,8 +95,6 @@ public static class MenuScene
         {
             u.menu = menu;
             u.garageButton = Button(upgrades, "Back", () => upgrades.SetActive(false)).gameObject;
-            u.garageCamera = garageCamera;
-            u.mainCamera = mainCamera;
             u.go = go;
         });
         UpgradePanel(upgrades, shop, shop.UpgradeEngine, shop.UpgradeBreaks, shop.UpgradeSteering);
@@ -124,7 +120,6 @@ public static class MenuScene
         menu.Loading = loading;
         menu.LoadingSliderProgress = Add<Slider>(Obj("Progress", loading));
         menu.lvl_opened = new Sprite { name = "opened" };
-        menu.lvl_completed = new Sprite { name = "completed" };
         menu.lvl_blocked = new Sprite { name = "blocked" };
         menu.levelsContainer = map;
         menu.garage = garage;

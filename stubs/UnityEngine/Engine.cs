@@ -22,7 +22,6 @@ namespace UnityEngine
         static readonly Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int>();
         static int building;
         static AsyncOperation pendingLoad;
-        internal static string activeScene = "";
 
         /// <summary>Every line that the engine and the game print: Debug.Log, OpenURL, errors.</summary>
         public static Action<string> Output = Console.WriteLine;
@@ -90,7 +89,6 @@ namespace UnityEngine
             keyFrames.Clear();
             Errors.Clear();
             pendingLoad = null;
-            activeScene = "";
             SceneManager.ClearHandlers();
             Time.Reset();
             PlayerPrefs.Reload();
@@ -101,7 +99,6 @@ namespace UnityEngine
             if (!scenes.ContainsKey(name)) throw new ArgumentException("No scene named " + name);
             foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToArray()) Kill(go);
             objects.RemoveAll(g => g.destroyed);
-            activeScene = name;
             building++;
             try
             {
@@ -264,8 +261,8 @@ namespace UnityEngine
 
         public static void Collide(GameObject a, GameObject b, float speed)
         {
-            SendToObject(a, "OnCollisionEnter", new Collision(b, a.transform.position, speed));
-            SendToObject(b, "OnCollisionEnter", new Collision(a, b.transform.position, speed));
+            SendToObject(a, "OnCollisionEnter", new Collision(b, speed));
+            SendToObject(b, "OnCollisionEnter", new Collision(a, speed));
         }
 
         /// <summary>Application quit: OnApplicationQuit to every live behaviour.</summary>

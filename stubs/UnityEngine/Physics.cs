@@ -26,7 +26,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }
 
     public class SphereCollider : Collider
@@ -36,25 +35,21 @@ namespace UnityEngine
 
     public class BoxCollider : Collider { }
 
-    public struct ContactPoint
-    {
-        public Vector3 point;
-    }
+    public struct ContactPoint { }
 
     public class Collision
     {
         /// <summary>A contact with other at the given relative speed, delivered by the host.</summary>
-        public Collision(GameObject other, Vector3 point, float speed)
+        public Collision(GameObject other, float speed)
         {
             gameObject = other;
             collider = other.GetComponent<Collider>();
             relativeVelocity = new Vector3(0, 0, speed);
-            contacts = new[] { new ContactPoint { point = point } };
+            contacts = new[] { new ContactPoint() };
         }
 
         public GameObject gameObject { get; }
         public Collider collider { get; }
-        public Transform transform { get { return gameObject.transform; } }
         public Vector3 relativeVelocity { get; }
         public ContactPoint[] contacts { get; }
     }

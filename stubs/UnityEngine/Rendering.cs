@@ -61,18 +61,8 @@ namespace UnityEngine
     {
         public float duration = 1;
         public bool loop;
-        float playedAt;
-        bool playing = true;
 
-        public bool isPlaying { get { return playing && (loop || Time.time - playedAt < duration); } }
-
-        public void Play()
-        {
-            playing = true;
-            playedAt = Time.time;
-        }
-
-        public void Stop() { playing = false; }
+        public bool isPlaying { get { return loop || Time.time < duration; } }
         public bool IsAlive(bool withChildren) { return isPlaying; }
     }
 

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static int frameCount { get; private set; }
 
         internal static void Advance()
         {
@@ -24,14 +23,12 @@ namespace UnityEngine
             deltaTime = frameTime * timeScale;
             time += deltaTime;
             unscaledTime += frameTime;
-            frameCount++;
         }
 
         internal static void Reset()
         {
             timeScale = 1;
             deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
-            frameCount = 0;
         }
     }
 
@@ -139,7 +136,6 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.LoadSceneAsync(sceneName); }
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-        public static Scene GetActiveScene() { return new Scene(Engine.activeScene); }
 
         internal static void RaiseLoaded(Scene scene)
         {

@@ -1,22 +1,18 @@
 // Stand-in for Unity's Transform: hierarchy, sibling order, world and local position and rotation
-// (scale is kept but not applied).
+// (no scale).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component
     {
         Vector3 localPos;
         Quaternion localRot = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
         [NonSerialized] Transform parentTransform;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 
         public Vector3 position

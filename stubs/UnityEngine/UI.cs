@@ -121,7 +121,6 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text = "";
-        public bool isFocused { get; private set; }
-        public void Select() { isFocused = true; }
+        public void Select() { }
     }
 }

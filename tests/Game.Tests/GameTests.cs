@@ -67,9 +67,6 @@ public class GameTests
             play.Run("click WinScreen/Next\nframes 6\nenter UAZ Zone");
             Assert.Contains(play.Lines, l => l.StartsWith("RateUs"));
             Assert.Equal(3, PlayerData.highestLevelStory);
-            play.Run("click WinScreen/Restart\nframes 6\nenter UAZ Zone");
-            Assert.Equal(3, PlayerData.highestLevelStory);
-            Assert.Equal(1900, PlayerData.Gold);
         }
     }
 

@@ -202,7 +202,6 @@ public class WorldTests
             play.Run("menu StoryLevels DestroyOldMission");
             Assert.Equal(0, At("StoryLevels").childCount);
             play.Run("menu StoryLevels InstatuateSetActiveObj");
-            At("StoryLevels").GetChild(0).SetAsFirstSibling();
             At("StoryLevels").GetChild(14).SetAsFirstSibling();
             play.Run("menu StoryLevels InitSetActiveObj");
             Assert.Equal(" (0)", Play.Get<SetObjActiveOnLevel>("StoryLevels").setActiveObj[0].name);

@@ -4,9 +4,5 @@ using UnityEngine;
 
 namespace UnityStandardAssets.CrossPlatformInput
 {
-    public class Joystick : MonoBehaviour
-    {
-        public string horizontalAxisName = "Horizontal";
-        public string verticalAxisName = "Vertical";
-    }
+    public class Joystick : MonoBehaviour { }
 }
