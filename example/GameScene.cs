@@ -226,7 +226,9 @@ public static class GameScene
         Add<MeshRenderer>(logPrefab);
         Engine.MakeAsset(logPrefab);
         GameObject forest = Obj("Forest");
-        Add<BoxCollider>(Obj("Pine", forest, new Vector3(10, 0, 80)));
+        GameObject pine = Obj("Pine", forest, new Vector3(10, 0, 80));
+        Add<BoxCollider>(pine);
+        Obj("Needles", pine);
         Add<TreesKostil>(forest, t => { t.treesContainer = treesContainer.transform; t.log = logPrefab; });
         GameObject birch = Obj("Birch", null, new Vector3(20, 0, 90));
         GameObject birchLog = Obj("BirchLog", birch, true, "Tree");

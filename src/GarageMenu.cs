@@ -155,7 +155,7 @@ public class GarageMenu : MonoBehaviour
     void SetInitialCarNumber()
     {
         numberCar = -1;
-        for (int i = 0; i < PlayerData.instance.playerCars.Length - 1; i++)
+        for (int i = 0; i < PlayerData.instance.playerCars.Length; i++)
         {
             if (PlayerData.instance.playerCars[i].current)
             {

@@ -71,7 +71,7 @@ public class LoggingTruckManipulator : MonoBehaviour {
 		float rotY = 0;
 		while (Mathf.Abs (0 - unit.localEulerAngles.y) > 1) {
 			yield return new WaitForSeconds (0.02f);
-			rotY = Mathf.Lerp (rotTransform.transform.localEulerAngles.y, 0, Time.deltaTime);
+			rotY = Mathf.Lerp (unit.localEulerAngles.y, 0, Time.deltaTime);
 			unit.transform.localRotation = Quaternion.Euler (0, rotY, 0);
 		}
 	}

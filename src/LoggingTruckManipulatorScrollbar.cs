@@ -24,10 +24,11 @@ public class LoggingTruckManipulatorScrollbar : MonoBehaviour, IPointerUpHandler
 	}
 
     /// <summary>
-    /// Releasing the pointer snaps the Scrollbar back to 0.5.
+    /// Releasing the pointer snaps the Scrollbar and value back to 0.5.
     /// </summary>
     public void OnPointerUp (PointerEventData eventData) {
 		pressed = false;
+		value = 0.5f;
 		GetComponent <Scrollbar> ().value = 0.5f;
 	}
 

@@ -21,7 +21,7 @@ public class ObjectBreaker : MonoBehaviour
             other.gameObject.GetComponent<Collider>().enabled = true;
             int s = other.gameObject.transform.GetSiblingIndex();
             // Other children of the parent are moved under the hit tree so they fall with it.
-            for(int i = 0; i < other.gameObject.transform.parent.GetChildCount(); i++)
+            for(int i = other.gameObject.transform.parent.GetChildCount() - 1; i >= 0; i--)
             {
                 if (s != i) {
 

@@ -330,7 +330,7 @@ public class PlayerData : MonoBehaviour
     public void ClearData()
     {
         PlayerPrefs.DeleteAll();
-        Initialize();
+        LoadDefault();
     }
 
     void SaveToBinaryFile()
@@ -369,8 +369,9 @@ public class PlayerData : MonoBehaviour
                 highestLevelStory = data.highestLevelStory;
                 highestLevelCareer = data.highestLevelCareer;
                 steeringType = data.steeringType;
-                // The logging and tow tutorial flags are saved but never read back here.
                 tutorialCompleted = data.tutorialCompleted;
+                tutorialCompletedLogging = data.tutorialCompletedLogging;
+                tutorialCompletedTow = data.tutorialCompletedTow;
                 menuSteeringChoose = data.menuSteeringChoose;
                 playerCars = data.cars;
                 currentCar = data.currentCar;

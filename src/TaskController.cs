@@ -257,7 +257,7 @@ public class TaskController : MonoBehaviour
             {
                 // Levels are stored as the 0-based task index that PlayerData.missionLevel holds.
                 timer.levels.Add(i);
-                float temp = float.Parse(tim);
+                float temp = float.Parse(tim, System.Globalization.CultureInfo.InvariantCulture);
                 // Minutes to seconds, e.g. "1.5" gives 90.
                 timer.time.Add(temp * 60);
             }

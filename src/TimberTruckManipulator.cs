@@ -79,7 +79,7 @@ public class TimberTruckManipulator : MonoBehaviour {
 		float rotY = 0;
 		while (Mathf.Abs (0 - unit.localEulerAngles.y) > 1) {
 			yield return new WaitForSeconds (0.02f);
-			rotY = Mathf.Lerp (rotTransform.transform.localEulerAngles.y, 0, Time.deltaTime);
+			rotY = Mathf.Lerp (unit.localEulerAngles.y, 0, Time.deltaTime);
 			unit.transform.localRotation = Quaternion.Euler (0, rotY, 0);
 		}
 	}
@@ -137,12 +137,12 @@ public class TimberTruckManipulator : MonoBehaviour {
         if (value < 0.5f) {
 			unitRot = Mathf.Lerp (unit2.transform.localEulerAngles.x, unit2.transform.localEulerAngles.x + angle, Time.deltaTime * sensitivity);
         }
-		else {
+		else if (value > 0.5f) {
 			unitRot = Mathf.Lerp (unit2.transform.localEulerAngles.x, unit2.transform.localEulerAngles.x - angle, Time.deltaTime * sensitivity);
         }
 
-		float clamp = ClampAngle (unit2def, unit2def - angle, unit2def + angle);
 		if (unitRot != 0) {
+			unitRot = ClampAngle (unitRot, unit2def - angle, unit2def + angle);
 			unit2.localRotation = Quaternion.Euler (unitRot, unit2.localEulerAngles.y, unit2.localEulerAngles.z);
             playSound = true;
 		}

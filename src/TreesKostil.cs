@@ -9,11 +9,12 @@ public class TreesKostil : MonoBehaviour
 
     void Start()
     {
-        // Includes this object's own transform, so it is wrapped and gets a log too.
+        // Also lists this object and the trees' own parts; only direct children are trees.
         Transform [] trees = gameObject.GetComponentsInChildren<Transform>();
         int count = 0;
         foreach (var tree in trees)
         {
+            if (tree.parent != transform) continue;
             Collider[] colliders = tree.GetComponentsInChildren<Collider>();
             if (colliders.Length > 0)
             {

@@ -29,27 +29,30 @@ public class UpgradeController2 : MonoBehaviour
     {
         moneyText.text = PlayerData.Gold.ToString();
 
-        // Price lists are indexed by the current level, so reaching Count makes this lookup throw.
-        engineText.text = PlayerData.EngineUpgrade[plCar.EngineUpgrade].ToString();
-        breaksText.text = PlayerData.BreaksUpgrade[plCar.BrakeUpgrade].ToString();
-        steerText.text = PlayerData.SteerUpgrade[plCar.SteerUpgrade].ToString();
+        // Prices are keyed by level 1 to Count; past the last level there is none to show.
+        if (plCar.EngineUpgrade <= PlayerData.EngineUpgrade.Count)
+            engineText.text = PlayerData.EngineUpgrade[plCar.EngineUpgrade].ToString();
+        if (plCar.BrakeUpgrade <= PlayerData.BreaksUpgrade.Count)
+            breaksText.text = PlayerData.BreaksUpgrade[plCar.BrakeUpgrade].ToString();
+        if (plCar.SteerUpgrade <= PlayerData.SteerUpgrade.Count)
+            steerText.text = PlayerData.SteerUpgrade[plCar.SteerUpgrade].ToString();
 
         engineLevelText.text = "LEVEL " + plCar.EngineUpgrade.ToString();
         breaksLevelText.text = "LEVEL " + plCar.BrakeUpgrade.ToString();
         steerLevelText.text = "LEVEL " + plCar.SteerUpgrade.ToString();
 
-        // Level equal to Count means fully upgraded, so the button is disabled.
-        if (plCar.EngineUpgrade == PlayerData.EngineUpgrade.Count)
+        // Level Count or above means fully upgraded, so the button is disabled.
+        if (plCar.EngineUpgrade >= PlayerData.EngineUpgrade.Count)
             engineButton.interactable = false;
         else
             engineButton.interactable = true;
 
-        if (plCar.BrakeUpgrade == PlayerData.BreaksUpgrade.Count)
+        if (plCar.BrakeUpgrade >= PlayerData.BreaksUpgrade.Count)
             breaksButton.interactable = false;
         else
             breaksButton.interactable = true;
         // The steering upgrade state drives towButton.
-        if (plCar.SteerUpgrade == PlayerData.SteerUpgrade.Count)
+        if (plCar.SteerUpgrade >= PlayerData.SteerUpgrade.Count)
             towButton.interactable = false;
         else
             towButton.interactable = true;

@@ -149,6 +149,9 @@ public class MenuTests
             Assert.Equal("LEVEL 20", Play.Text("Upgrades2/EngineLevel"));
             Assert.False(Play.Get<Button>("Upgrades2/Engine").interactable);
             Assert.True(Play.Get<Button>("Upgrades2/Brakes").interactable);
+            kraz.EngineUpgrade = 21;
+            play.Run("click Upgrades2/Back\nclick OpenUpgrades2");
+            Assert.False(Play.Get<Button>("Upgrades2/Engine").interactable);
         }
     }
 

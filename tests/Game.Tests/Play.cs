@@ -31,7 +31,7 @@ public sealed class Play : IDisposable
         PlayerData.missionLevel = 0;
         PlayerData.GameRegime = GameRegime.Story;
         PlayerData.steeringType = 0;
-        PlayerData.tutorialCompleted = 0;
+        PlayerData.tutorialCompleted = PlayerData.tutorialCompletedLogging = PlayerData.tutorialCompletedTow = 0;
         PlayerData.GoldChanged = null;
         PlayerData.TutorialComplitedEvent = null;
         Host = new Host(Data, development, bundle);

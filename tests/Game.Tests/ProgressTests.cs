@@ -18,11 +18,13 @@ public class ProgressTests
             GameManager.instance.TutorialCompleted();
             Assert.Equal(1, events);
             PlayerData.Gold += 5;
+            PlayerData.tutorialCompletedLogging = PlayerData.tutorialCompletedTow = 1;
             play.Run("quit");
             play.Restart().Run("load menu\nframes 2");
             Assert.Equal(1455, PlayerData.Gold);
             Assert.Equal(2, PlayerData.steeringType);
             Assert.Equal(1, PlayerData.tutorialCompleted);
+            Assert.Equal(new[] { 1, 1 }, new[] { PlayerData.tutorialCompletedLogging, PlayerData.tutorialCompletedTow });
             Assert.Equal(GameRegime.Story, PlayerData.GameRegime);
             Assert.Equal(1, PlayerData.instance.GetCarOfType(CarType.UAZ).EngineUpgrade);
             PlayerData.GameRegime = GameRegime.Career;

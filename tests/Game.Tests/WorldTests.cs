@@ -31,12 +31,23 @@ public class WorldTests
             Assert.Equal(0.8f, scroll.value);
             play.Run("up CraneScroll");
             Assert.Equal(0.5f, Play.Get<Scrollbar>("CraneScroll").value);
+            Assert.Equal(0.5f, scroll.value);
+            Transform grab = At("Crane/Unit1/Unit2/Unit3/GrabTop");
+            grab.localEulerAngles = new Vector3(30, 20, 0);
+            Play.Get<LoggingTruckManipulator>("Cars/KRAZ_Loader").ReleaseSmoothAll();
+            play.Run("frames 2");
+            Assert.InRange(grab.localEulerAngles.y, 19, 20);
         }
         using (Play play = new Play().Level("Story", 10).Run("click TimberRelease"))
         {
             Assert.Equal(44.7f, At("TimberCrane/Unit1").localEulerAngles.x, 1);
             play.Run("click TimberUp");
             Assert.Equal(20.9f, At("TimberCrane/Unit1/Unit2/Unit3").localEulerAngles.x, 1);
+            Transform grab = At("TimberCrane/Unit1/Unit2/Unit3/GrabTop");
+            grab.localEulerAngles = new Vector3(30, 20, 0);
+            Play.Get<TimberTruckManipulator>("Cars/Kirovets_Timber").ReleaseSmoothAll();
+            play.Run("frames 2");
+            Assert.InRange(grab.localEulerAngles.y, 19, 20);
         }
     }
 
@@ -59,14 +70,18 @@ public class WorldTests
             Assert.Same(At("TreesContainer"), log.transform.parent);
             Assert.True(log.useGravity);
             Assert.False(saw.interactable);
+            new GameObject("Roots").transform.SetParent(At("Grove"));
             play.Run("enter Breaker Oak");
             Assert.Equal(2000f, Play.Get<Rigidbody>("Oak").mass);
             Assert.Same(At("Oak"), At("Crown").parent);
+            Assert.Same(At("Oak"), At("Roots").parent);
             Assert.Contains("Winch closed", play.Lines);
             play.Run("frames 301");
             Assert.Null(Play.Get<Rigidbody>("Oak"));
             Assert.Null(Play.Get<Collider>("Oak"));
-            Assert.NotNull(At("TreesContainer").Find("Tree 1/Log(Clone)"));
+            Assert.NotNull(At("TreesContainer").Find("Tree 0/Log(Clone)"));
+            Assert.Null(At("TreesContainer").Find("Tree 1"));
+            Assert.Same(At("Pine"), At("Needles").parent);
             Play.Get<PlayerAnimSounds>("Cars/Evacuator").PlayTowSound();
             AudioSource clips = Play.Find("AudioManager").GetComponents<AudioSource>()[1];
             Assert.True(clips.isPlaying && clips.loop);
