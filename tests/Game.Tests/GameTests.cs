@@ -7,7 +7,7 @@ public class GameTests
     static TaskController Zone { get { return Play.Get<TaskController>("Zone"); } }
 
     [Fact]
-    public void Job11_LevelStart()
+    public void LevelStart()
     {
         using (Play play = new Play().Level("Story", 3))
         {
@@ -47,7 +47,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_Win()
+    public void Win()
     {
         using (Play play = new Play().Level("Story", 1).Run("enter UAZ Zone\nframes 30"))
         {
@@ -71,7 +71,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_Lose()
+    public void Lose()
     {
         using (Play play = new Play().Level("Story", 1).Run("enter UAZ Cliff"))
         {
@@ -102,7 +102,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_TimeLimit()
+    public void TimeLimit()
     {
         using (Play play = new Play().Level("Career", 2))
         {
@@ -133,7 +133,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_PauseRestartMenuNext()
+    public void PauseRestartMenuNext()
     {
         using (Play play = new Play().Level("Story", 1).Run("click Pause"))
         {
@@ -160,7 +160,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_DrivingControls()
+    public void DrivingControls()
     {
         using (Play play = new Play().Level("Story", 1))
         {
@@ -217,7 +217,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_UpgradesReachTheTruckDriven()
+    public void UpgradesReachTheTruckDriven()
     {
         using (Play play = new Play().Garage("Career", 8).Run("click OpenUpgrades\nclick Upgrades/Engine\nclick Upgrades/Steer\nclick Go\nframes 6"))
         {
@@ -237,7 +237,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job18_Towing()
+    public void Towing()
     {
         using (Play play = new Play().Level("Story", 11))
         {
@@ -270,7 +270,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job19_TargetsAndZones()
+    public void TargetsAndZones()
     {
         using (Play play = new Play().Level("Career", 1))
         {

@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void Job01_MenuOpens()
+    public void MenuOpens()
     {
         using (Play play = new Play().Run("load menu\nframes 2"))
         {
@@ -24,7 +24,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job02_RegimeAndMap()
+    public void RegimeAndMap()
     {
         using (Play play = new Play().Run("load menu\nframes 2\nclick Story\nclick ChooseMap"))
         {
@@ -44,7 +44,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job03_PickALevel()
+    public void PickALevel()
     {
         using (Play play = new Play().Garage("Story", 2))
         {
@@ -62,7 +62,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job04_Garage()
+    public void Garage()
     {
         using (Play play = new Play().Garage("Career", 1))
         {
@@ -95,7 +95,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job05_Go()
+    public void Go()
     {
         using (Play play = new Play().Garage("Career", 2).Run("click Go\nframes 1"))
         {
@@ -111,7 +111,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job06_UpgradeShop()
+    public void UpgradeShop()
     {
         using (Play play = new Play().Garage("Career", 1).Run("click OpenUpgrades\nclick Upgrades/Engine"))
         {
@@ -134,7 +134,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job07_UpgradePanelOfTheCurrentCar()
+    public void UpgradePanelOfTheCurrentCar()
     {
         using (Play play = new Play().Garage("Career", 1).Run("click Right"))
         {
@@ -156,7 +156,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job08_EarnByRewardedAd()
+    public void EarnByRewardedAd()
     {
         using (Play play = new Play().Run("load menu\nframes 2"))
         {
@@ -172,7 +172,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job09_Links()
+    public void Links()
     {
         using (Play play = new Play(bundle: "com.sigmasoftco.trucks").Run("load menu\nframes 2\nclick FreeGames\nclick RateUs\nclick Link"))
         {

@@ -7,7 +7,7 @@ using Xunit;
 public class ProgressTests
 {
     [Fact]
-    public void Job10_ProgressKeptAcrossRuns()
+    public void ProgressKeptAcrossRuns()
     {
         using (Play play = new Play())
         {

@@ -10,7 +10,7 @@ public class WorldTests
     static Transform At(string path) { return Play.Find(path).transform; }
 
     [Fact]
-    public void Job20_Cranes()
+    public void Cranes()
     {
         using (Play play = new Play().Level("Story", 9).Run("axis RotationStickHor3 1\nframes 10"))
         {
@@ -52,7 +52,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job21_HarvesterAndTrees()
+    public void HarvesterAndTrees()
     {
         using (Play play = new Play().Level("Story", 10).Run("enter HandLeft BirchLog"))
         {
@@ -94,7 +94,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job22_Cargo()
+    public void Cargo()
     {
         using (Play play = new Play().Level("Story", 3).Run("enter Log1 MAZ_Timber/Bed"))
         {
@@ -113,7 +113,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job23_BodyDamping()
+    public void BodyDamping()
     {
         using (Play play = new Play().Level("Story", 1))
         {
@@ -137,7 +137,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job24_MudAndSnow()
+    public void MudAndSnow()
     {
         using (Play play = new Play().Level("Story", 1).Run("enter UAZ Mud"))
         {
@@ -152,7 +152,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job25_WorldHelpers()
+    public void WorldHelpers()
     {
         using (Play play = new Play().Level("Story", 11))
         {
@@ -184,7 +184,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job26_DebugOverlay()
+    public void DebugOverlay()
     {
         using (Play play = new Play().Level("Story", 1))
         {
@@ -204,7 +204,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job27_EditorContextMenus()
+    public void EditorContextMenus()
     {
         using (Play play = new Play().Level("Story", 1))
         {
@@ -236,7 +236,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job28_MultiKeyDictionary()
+    public void MultiKeyDictionary()
     {
         MultiKeyDictionary<string, int, string> dictionary = new MultiKeyDictionary<string, int, string>();
         Assert.False(dictionary.ContainsKey("a", 1));
