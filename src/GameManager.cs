@@ -211,8 +211,8 @@ public class GameManager : MonoBehaviour {
         // With no StartPosition, the car stays where the scene placed it.
         if (taskController.currentTask.StartPosition != null)
         {
-            instance.playerTransform.transform.position = taskController.currentTask.StartPosition.position;
-            instance.playerTransform.transform.rotation = taskController.currentTask.StartPosition.rotation;
+            instance.playerTransform.position = taskController.currentTask.StartPosition.position;
+            instance.playerTransform.rotation = taskController.currentTask.StartPosition.rotation;
         }
 
         // GameObject.Find only returns active objects, so both lookups must run before they are

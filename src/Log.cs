@@ -12,9 +12,9 @@ public class Log : MonoBehaviour
         {
             GameManager.instance.GameOver();
             GameManager.instance.lostLogMessage.SetActive(true);
-            foreach (Rope x in FindObjectsOfType<Rope>())
+            foreach (Rope rope in FindObjectsOfType<Rope>())
             {
-                x.lr.enabled = false;
+                rope.lr.enabled = false;
             }
         }
     }

@@ -19,11 +19,11 @@ public class ObjectBreaker : MonoBehaviour
                 return;
             }
             other.gameObject.GetComponent<Collider>().enabled = true;
-            int s = other.gameObject.transform.GetSiblingIndex();
+            int treeIndex = other.transform.GetSiblingIndex();
             // Other children of the parent are moved under the hit tree so they fall with it.
             for(int i = other.gameObject.transform.parent.GetChildCount() - 1; i >= 0; i--)
             {
-                if (s != i) {
+                if (treeIndex != i) {
 
                     Transform child = other.gameObject.transform.parent.GetChild(i);
                     child.SetParent(other.gameObject.transform);

@@ -20,8 +20,6 @@ public class TaskController : MonoBehaviour
 
     public DamageController damage;
 
-    private Vector3 tmpVect3 = new Vector3();
-
     public bool correct_zone;
 
     public MissionaPoints MP;
@@ -203,13 +201,13 @@ public class TaskController : MonoBehaviour
     [ContextMenu("Parse Story Missions")]
     public void ParseStoryMissions()
     {
-        ParseMisisons(ref story);
+        ParseMissions(ref story);
     }
 
     [ContextMenu("Parse Career Missions")]
     public void ParseCareerMissions()
     {
-        ParseMisisons(ref career);
+        ParseMissions(ref career);
     }
 
     /// <summary>
@@ -217,7 +215,7 @@ public class TaskController : MonoBehaviour
     /// 3 reward, 4 night, 5 rain, 6 item type, 7 time limit in minutes. Any malformed line,
     /// including a trailing empty one, throws and aborts the parse.
     /// </summary>
-    private void ParseMisisons(ref Task[] ParseTasks)
+    private void ParseMissions(ref Task[] ParseTasks)
     {
         if (missions == null)
         {

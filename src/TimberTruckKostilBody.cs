@@ -50,7 +50,7 @@ public class TimberTruckKostilBody : MonoBehaviour
                 if (carRigidbody != null)
                 {
                     // A z velocity below 0.005 in magnitude rounds to zero and counts as stopped.
-                    if (Math.Round((double)carRigidbody.velocity.z, 2) == 0)
+                    if (Math.Round(carRigidbody.velocity.z, 2) == 0)
                     {
                         SelfRigidbody.angularVelocity = Vector3.zero;
                         SelfRigidbody.freezeRotation = true;

@@ -28,7 +28,7 @@ public class TowGear : MonoBehaviour
     void ChangeGear(float val)
     {
         var gear = Mathf.RoundToInt(val);
-        if (Mathf.RoundToInt(gear) == 0)
+        if (gear == 0)
         {
             gearBoxScrollbar.value = 0f;
             rcc.changingGear = false;

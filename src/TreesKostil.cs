@@ -26,12 +26,12 @@ public class TreesKostil : MonoBehaviour
 
             // Each tree gets a named parent holding the tree and a log spawned at its position;
             // the tree's colliders are switched off.
-            GameObject gameObject = new GameObject("Tree " + count++);
-            gameObject.transform.position = new Vector3(tree.transform.position.x, tree.transform.position.y, tree.transform.position.z);
-            GameObject logInstance = (GameObject)Instantiate(log, gameObject.transform.position, Quaternion.Euler(-90f, 0, 0));
-            gameObject.transform.SetParent(treesContainer);
-            tree.transform.SetParent(gameObject.transform);
-            logInstance.transform.SetParent(gameObject.transform);
+            GameObject treeParent = new GameObject("Tree " + count++);
+            treeParent.transform.position = tree.position;
+            GameObject logInstance = Instantiate(log, treeParent.transform.position, Quaternion.Euler(-90f, 0, 0));
+            treeParent.transform.SetParent(treesContainer);
+            tree.SetParent(treeParent.transform);
+            logInstance.transform.SetParent(treeParent.transform);
         }
     }
 }

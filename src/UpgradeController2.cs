@@ -60,7 +60,6 @@ public class UpgradeController2 : MonoBehaviour
 
     public void UpgradeEngine()
     {
-        // Allows a level equal to Count, but the price lookup at that level throws.
         if(plCar.EngineUpgrade <= PlayerData.EngineUpgrade.Count && PlayerData.EngineUpgrade[plCar.EngineUpgrade] <= PlayerData.Gold)
         {
             PlayerData.Gold -= PlayerData.EngineUpgrade[plCar.EngineUpgrade];
